@@ -2,8 +2,6 @@ using System;
 using Quest.Schema.Common.Interfaces.Options;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.MSSQL.BackCompatibility.Options;
-using Quest.Schema.MSSQL.Snapshot;
-using Quest.Schema.MSSQL.Interfaces;
 using Quest.Schema.MSSQL.Interfaces.Dependencies;
 using Quest.Schema.MSSQL.Interfaces.Options;
 

@@ -1,0 +1,10 @@
+namespace Quest.Shared
+{
+    /// <summary>
+    /// Database platforms that options are kept for.
+    /// </summary>
+    public enum ProviderPlatforms
+    {
+        SqlServerMssql
+    }
+}
