@@ -39,7 +39,7 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Tests
         [Fact]
         public void RestoreDefaultOptionsResetsTheSettingsAndTellsListeners()
         {
-            var options = new DefaultSnapshotOptions(new Version(12, 0), 120, "Latin1_General_BIN", "Latin1_General_CI_AS");
+            var options = new DefaultSnapshotOptions(new Version(12, 0), 120, "Latin1_General_BIN", "Latin1_General_CI_AS") { ServerName = "Prod", DatabaseName = "Sales" };
             List<String> names = Listen(options);
 
             options.RestoreDefaultOptions();
@@ -49,12 +49,14 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Tests
             Assert.Equal(DefaultSnapshotOptions.Defaults.DatabaseCompatibility, options.DatabaseCompatibility);
             Assert.Equal(DefaultSnapshotOptions.Defaults.ServerCollation, options.ServerCollation);
             Assert.Equal(DefaultSnapshotOptions.Defaults.DatabaseCollation, options.DatabaseCollation);
+            Assert.Equal(DefaultSnapshotOptions.Defaults.ServerName, options.ServerName);
+            Assert.Equal(DefaultSnapshotOptions.Defaults.DatabaseName, options.DatabaseName);
         }
 
         [Fact]
         public void CloneIsASeparateCopyOfTheSnapshotSettings()
         {
-            var options = new DefaultSnapshotOptions(new Version(12, 0), 120, "Latin1_General_BIN", "Latin1_General_CI_AS");
+            var options = new DefaultSnapshotOptions(new Version(12, 0), 120, "Latin1_General_BIN", "Latin1_General_CI_AS") { ServerName = "Prod", DatabaseName = "Sales" };
 
             var clone = Assert.IsType<DefaultSnapshotOptions>(options.Clone());
             clone.ServerCollation = "Cyrillic_General_CI_AS";
@@ -62,6 +64,8 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Tests
             Assert.Equal(new Version(12, 0), clone.ServerVersion);
             Assert.Equal(120, clone.DatabaseCompatibility);
             Assert.Equal("Latin1_General_CI_AS", clone.DatabaseCollation);
+            Assert.Equal("Prod", clone.ServerName);
+            Assert.Equal("Sales", clone.DatabaseName);
             Assert.Equal("Latin1_General_BIN", options.ServerCollation);
         }
     }

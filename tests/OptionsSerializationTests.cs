@@ -24,8 +24,7 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Tests
             yield return new Object[] { AwayFromDefaults(new ModelAdaptationOptions()) };
             yield return new Object[] { AwayFromDefaults(new SyncRuntimeOptions()) };
             yield return new Object[] { AwayFromDefaults(new ObjectToActionGeneratorOptions()) };
-            // Its formatter saves only this one of its two settings.
-            yield return new Object[] { new CompatibilityCheckerOptions { CreateNotSupportedPropertyMessages = true } };
+            yield return new Object[] { AwayFromDefaults(new CompatibilityCheckerOptions()) };
         }
 
         public static IEnumerable<Object[]> EveryOptionsClassAwayFromDefaults()
@@ -106,6 +105,23 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Tests
             Assert.True(script.PrintDefaults);
             Assert.Equal(ScriptGeneratorOptions.CommentPrintTypes.ForcedMultiLine, script.CommentPrintType);
             Assert.Equal(ScriptGeneratorOptions.DefaultDelimiter, script.Delimiter);
+
+            CompatibilityCheckerOptions checker = Load<CompatibilityCheckerOptions>(writer =>
+            {
+                writer.Write((Byte)1);
+                writer.Write(true);
+            });
+            Assert.True(checker.CreateNotSupportedPropertyMessages);
+            Assert.False(checker.CreateNotSupportedObjectMessages);
+        }
+
+        [Fact]
+        public void ScriptGeneratorOptionsDifferingInDelimiterOrCommentPrintTypeAreNotEqual()
+        {
+            var options = new ScriptGeneratorOptions();
+
+            Assert.False(options.Equals(new ScriptGeneratorOptions { Delimiter = ";" }));
+            Assert.False(options.Equals(new ScriptGeneratorOptions { CommentPrintType = ScriptGeneratorOptions.CommentPrintTypes.ForcedSingleLine }));
         }
 
         [Theory]

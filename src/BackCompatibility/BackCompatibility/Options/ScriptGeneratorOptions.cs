@@ -120,7 +120,7 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
 			{
 				return true;
 			}
-			return (other.m_printDefaults.Equals(this.m_printDefaults) && other.m_autoDelimiters.Equals(this.m_autoDelimiters) && other.m_generateActionHeaders.Equals(this.m_generateActionHeaders));
+			return (other.m_printDefaults.Equals(this.m_printDefaults) && other.m_autoDelimiters.Equals(this.m_autoDelimiters) && other.m_generateActionHeaders.Equals(this.m_generateActionHeaders) && other.m_commentPrintType == this.m_commentPrintType && string.Equals(other.m_delimiter, this.m_delimiter));
 		}
 
 		public override bool Equals(object obj)

@@ -131,6 +131,8 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
             : this(original.ServerVersion, original.DatabaseCompatibility,
                    original.ServerCollation, original.DatabaseCollation)
         {
+            m_serverName = original.ServerName;
+            m_databaseName = original.DatabaseName;
         }
 
 
@@ -265,6 +267,8 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
             m_databaseCompatibility = (Byte)Defaults.DatabaseCompatibility;
             m_serverCollation = Defaults.ServerCollation;
             m_databaseCollation = Defaults.DatabaseCollation;
+            m_serverName = Defaults.ServerName;
+            m_databaseName = Defaults.DatabaseName;
             
             base.RestoreDefaultOptions();
         }

@@ -17,18 +17,21 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
             protected override void ProtectedSerializeTo(CompatibilityCheckerOptions value, BinaryWriter writer)
             {
                 writer.Write(value.m_createNotSupportedPropertyMessages);
+                writer.Write(value.m_createNotSupportedObjectMessages);
             }
 
             protected override CompatibilityCheckerOptions ProtectedDeserializeFrom(byte compatibility, BinaryReader reader)
             {
                 var instance = new CompatibilityCheckerOptions();
                 instance.m_createNotSupportedPropertyMessages = reader.ReadBoolean();
+                if (compatibility >= 2)
+                    instance.m_createNotSupportedObjectMessages = reader.ReadBoolean();
                 return instance;
             }
 
             protected override byte GetCompatibilityVersion(CompatibilityCheckerOptions value)
             {
-                return 1;
+                return 2;
             }
         }
 
