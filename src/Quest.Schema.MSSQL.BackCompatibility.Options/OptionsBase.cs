@@ -17,35 +17,33 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
 		{
 			add
 			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.m_propertyChanged;
-				PropertyChangedEventHandler propertyChangedEventHandler1;
+				PropertyChangedEventHandler current = this.m_propertyChanged;
+				PropertyChangedEventHandler previous;
 				do
 				{
-					propertyChangedEventHandler1 = propertyChangedEventHandler;
-					PropertyChangedEventHandler propertyChangedEventHandler2 = (PropertyChangedEventHandler)Delegate.Combine(propertyChangedEventHandler1, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.m_propertyChanged, propertyChangedEventHandler2, propertyChangedEventHandler1);
+					previous = current;
+					current = Interlocked.CompareExchange(ref this.m_propertyChanged, (PropertyChangedEventHandler)Delegate.Combine(previous, value), previous);
 				}
-				while ((object)propertyChangedEventHandler != (object)propertyChangedEventHandler1);
+				while ((object)current != (object)previous);
 			}
 			remove
 			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.m_propertyChanged;
-				PropertyChangedEventHandler propertyChangedEventHandler1;
+				PropertyChangedEventHandler current = this.m_propertyChanged;
+				PropertyChangedEventHandler previous;
 				do
 				{
-					propertyChangedEventHandler1 = propertyChangedEventHandler;
-					PropertyChangedEventHandler propertyChangedEventHandler2 = (PropertyChangedEventHandler)Delegate.Remove(propertyChangedEventHandler1, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.m_propertyChanged, propertyChangedEventHandler2, propertyChangedEventHandler1);
+					previous = current;
+					current = Interlocked.CompareExchange(ref this.m_propertyChanged, (PropertyChangedEventHandler)Delegate.Remove(previous, value), previous);
 				}
-				while ((object)propertyChangedEventHandler != (object)propertyChangedEventHandler1);
+				while ((object)current != (object)previous);
 			}
 		}
 
 		public TOptions Clone()
 		{
-			TOptions tOption = Activator.CreateInstance<TOptions>();
-			tOption.Copy(this as TOptions);
-			return tOption;
+			TOptions clone = new TOptions();
+			clone.Copy(this as TOptions);
+			return clone;
 		}
 
 		public abstract void Copy(TOptions source);
