@@ -25,7 +25,7 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
 		private ScriptGeneratorOptions.CommentPrintTypes m_commentPrintType;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private string m_delimiter = "GO";
+		private string m_delimiter = DefaultDelimiter;
 
 		public bool AutoDelimiters
 		{
