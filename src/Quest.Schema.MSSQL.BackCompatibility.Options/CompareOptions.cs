@@ -297,7 +297,7 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
 
 			protected override CompareOptions ProtectedDeserializeFrom(short compatibility, BinaryReader reader)
 			{
-				CompareOptions compareOption = new CompareOptions()
+				CompareOptions options = new CompareOptions()
 				{
 					m_ignoreFillFactor = reader.ReadBoolean(),
 					m_ignoreCollation = reader.ReadBoolean(),
@@ -313,10 +313,10 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
 				};
 				if (compatibility >= 2)
 				{
-					compareOption.m_ignoreUserSecurityMapping = reader.ReadBoolean();
-					compareOption.m_ignoreDataspaces = reader.ReadBoolean();
+					options.m_ignoreUserSecurityMapping = reader.ReadBoolean();
+					options.m_ignoreDataspaces = reader.ReadBoolean();
 				}
-				return compareOption;
+				return options;
 			}
 
 			protected override short GetCompatibilityVersion(CompareOptions value)

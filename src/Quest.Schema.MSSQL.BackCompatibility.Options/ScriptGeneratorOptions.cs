@@ -162,7 +162,7 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
 
 			protected override ScriptGeneratorOptions ProtectedDeserializeFrom(byte compatibility, BinaryReader reader)
 			{
-				ScriptGeneratorOptions scriptGeneratorOption = new ScriptGeneratorOptions()
+				ScriptGeneratorOptions options = new ScriptGeneratorOptions()
 				{
 					m_autoDelimiters = reader.ReadBoolean(),
 					m_generateActionHeaders = reader.ReadBoolean(),
@@ -171,9 +171,9 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
 				};
 				if (compatibility >= 2)
 				{
-					scriptGeneratorOption.m_delimiter = reader.ReadString();
+					options.m_delimiter = reader.ReadString();
 				}
-				return scriptGeneratorOption;
+				return options;
 			}
 
 			protected override byte GetCompatibilityVersion(ScriptGeneratorOptions value)
