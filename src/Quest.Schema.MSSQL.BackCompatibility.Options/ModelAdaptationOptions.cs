@@ -430,7 +430,7 @@ namespace Quest.Schema.MSSQL.BackCompatibility.Options
             /// <returns>The compatibility</returns>
             protected override byte GetCompatibilityVersion(ModelAdaptationOptions value)
             {
-                return 0x01;
+                return 1;
             }
         }
     }
